@@ -1,0 +1,13 @@
+using UnityEngine;
+using QuaveRiaHotSpotBehaviour;
+
+/// <summary>
+/// Logs every activation change and does nothing else.
+/// </summary>
+public class TestHsAction : MonoBehaviour, HotSpotActivationBehaviour {
+
+    public void OnValueChanged(bool isActive)
+    {
+        Debug.Log("on value changed");
+    }
+}
