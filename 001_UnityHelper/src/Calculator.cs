@@ -109,9 +109,11 @@ public class Calculator : MonoBehaviour
 	}
 
 	public void HideHotspots(){
+		m_hostpots.SetActive (false);
 	}
 
 	public void ShowHotspots(){
+		m_hostpots.SetActive (true);
 	}
 
 

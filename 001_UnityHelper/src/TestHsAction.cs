@@ -1,5 +1,5 @@
 using UnityEngine;
-using QuaveRiaHotSpotBehaviour;
+using static QuaveRiaHotSpotBehaviour;
 
 /// <summary>
 /// Logs every activation change and does nothing else.

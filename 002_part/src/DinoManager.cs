@@ -275,7 +275,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         m_learnMoreManager = FindObjectOfType<LearnMoreManager>();
         // m_previewContainer must be assigned before Awake, since the preview image is looked up
         // from it here.
-        m_previewImage = m_previewContainer.GetComponentInChildren<RawImage>();
+        m_previewImage = m_previewContainer.GetComponentInChildren<RawImage>(true);
         InstantiateList();
 
         googleAnalytics.StartSession();
@@ -1302,7 +1302,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         Vector3 projectForward = new Vector3(Camera.main.transform.forward.x, 0, Camera.main.transform.forward.z);
         // Fallback target: 1.3 units below the camera and 1.25 units ahead along the horizontal
         // look direction, roughly the floor in front of a standing user.
-        Vector3 target = new Vector3(cam.x, cam.y - 1.3f, cam.z) + projectForward * 1.25f;
+        Vector3 target = new Vector3(cam.x, cam.y - 1.3f, cam.z) + projectForward.normalized * 1.25f;
         PlaceObject(m_DinoList[m_waitingPlacementObjectIndex], target, Quaternion.Euler(0f, 0f, 0f));
         m_waitingPlacementObjectIndex = -1;
         m_selectedDinoIndex = -1;

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Asks the host app to record the screen; StopCapturing gives the video's file name in the picture
+/// folder.
+/// </summary>
+public class Capture : MonoBehaviour
+{
+    public void StartCapturing()
+    {
+        new AndroidJavaClass("com.quaveria.unityhelper.UnityHelper").CallStatic("startCapture", QuaveRiaAndroidHelper.GetUnityActivity());
+    }
+
+    public string StopCapturing()
+    {
+        return new AndroidJavaClass("com.quaveria.unityhelper.UnityHelper").CallStatic<string>("stopCapture", QuaveRiaAndroidHelper.GetUnityActivity());
+    }
+}

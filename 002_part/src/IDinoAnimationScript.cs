@@ -1,0 +1,9 @@
+/// <summary>
+/// The animation of a placed model, as DinoManager starts, stops and queries it.
+/// </summary>
+public interface IDinoAnimationScript
+{
+    void StartOrStop();
+    bool IsPlaying();
+    void Stop();
+}
