@@ -37,7 +37,7 @@ public class Host
     {
         string[] a = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (a.Length == 0) return;
-        Vector2 p = a.Length > 2 && a[0] != "send" && a[0] != "answer" ? new Vector2(F(a[1]), F(a[2])) : Vector2.zero;
+        Vector2 p = "tap press drag click".Contains(a[0]) ? new Vector2(F(a[1]), F(a[2])) : Vector2.zero;
         switch (a[0])
         {
             case "tap": Frame(TouchPhase.Began, p); Frame(TouchPhase.Ended, p); break;
@@ -49,7 +49,7 @@ public class Host
             case "frame": Frame(); break;
             case "wait": for (int i = Mathf.RoundToInt(F(a[1]) * 30); i > 0; i--) Frame(); break;
             case "gui": foreach (GuiEntry e in Player.Drawn) Console.WriteLine(e); break;
-            case "show": Show(a[1]); break;
+            case "show": Show(string.Join(" ", a.Skip(1))); break;
             case "send": Send(a[1], a[2], a.Length > 3 ? string.Join(" ", a.Skip(3)) : null); break;
             case "camera":
                 Transform cam = Camera.main.transform;

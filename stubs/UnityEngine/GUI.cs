@@ -100,7 +100,7 @@ namespace UnityEngine
         static readonly Stack<Vector2> s_offsets = new Stack<Vector2>();
         static Vector2 s_pointer;
         static bool s_began, s_held, s_released, s_used;
-        internal static float s_layoutY;
+        internal static float s_layoutY, s_layoutWidth;
 
         public static bool enabled = true;
         public static GUISkin skin { get { return s_skin ?? s_default; } set { s_skin = value; } }
@@ -130,6 +130,8 @@ namespace UnityEngine
             s_skin = null;
             enabled = true;
             s_clips.Clear(); s_offsets.Clear();
+            s_layoutY = 0;
+            s_layoutWidth = UnityEngine.Screen.width;
             s_clips.Push(new Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height));
             s_offsets.Push(Vector2.zero);
         }
@@ -203,16 +205,15 @@ namespace UnityEngine
     public static class GUILayout
     {
         const float Row = 80;
-        static float s_width;
 
-        public static void BeginArea(Rect screenRect) { GUI.BeginGroup(screenRect); s_width = screenRect.width; GUI.s_layoutY = 0; }
+        public static void BeginArea(Rect screenRect) { GUI.BeginGroup(screenRect); GUI.s_layoutWidth = screenRect.width; GUI.s_layoutY = 0; }
         public static void EndArea() { GUI.EndGroup(); }
         public static void Label(string text) { GUI.Label(Next(), text, GUI.skin.FindStyle("label")); }
         public static bool Button(string text) { return GUI.Button(Next(), text, GUI.skin.FindStyle("button")); }
 
         static Rect Next()
         {
-            var r = new Rect(0, GUI.s_layoutY, s_width, Row);
+            var r = new Rect(0, GUI.s_layoutY, GUI.s_layoutWidth, Row);
             GUI.s_layoutY += Row;
             return r;
         }

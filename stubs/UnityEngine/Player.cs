@@ -107,7 +107,7 @@ namespace UnityEngine
         internal static void Activation(GameObject go, bool active)
         {
             if (go.m_isAsset) return;
-            foreach (GameObject g in go.Hierarchy().Where(g => g.m_active).ToList())
+            foreach (GameObject g in go.Hierarchy().Where(g => g == go || g.m_active).ToList())
                 foreach (Component c in g.m_components.ToList())
                 {
                     if (active) Wake(c);
