@@ -63,9 +63,12 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Objects() { return s_objects.Where(g => g.activeInHierarchy).ToList(); }
         internal static IEnumerable<Component> Components() { return Objects().SelectMany(g => g.m_components).ToList(); }
 
+        // Components that are not Behaviours have no enabled switch.
+        static bool Enabled(Component c) { return !(c is Behaviour) || ((Behaviour)c).enabled; }
+
         static IEnumerable<Component> Running()
         {
-            return Components().Where(c => c.m_awoken && !c.m_destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled));
+            return Components().Where(c => c.m_awoken && !c.m_destroyed && Enabled(c));
         }
 
         internal static MethodInfo Method(Type type, string name)
@@ -101,7 +104,7 @@ namespace UnityEngine
         internal static void Wake(Component c)
         {
             if (!c.m_awoken) { c.m_awoken = true; Send(c, "Awake"); }
-            if (!(c is Behaviour) || ((Behaviour)c).enabled) Send(c, "OnEnable");
+            if (Enabled(c)) Send(c, "OnEnable");
         }
 
         internal static void Activation(GameObject go, bool active)
@@ -111,7 +114,7 @@ namespace UnityEngine
                 foreach (Component c in g.m_components.ToList())
                 {
                     if (active) Wake(c);
-                    else if (c.m_awoken && (!(c is Behaviour) || ((Behaviour)c).enabled)) Send(c, "OnDisable");
+                    else if (c.m_awoken && Enabled(c)) Send(c, "OnDisable");
                 }
         }
 
@@ -160,7 +163,7 @@ namespace UnityEngine
                 bool active = g.activeInHierarchy;
                 foreach (Component c in g.m_components.Where(c => only == null || c == only).ToList())
                 {
-                    if (active && c.m_awoken && (!(c is Behaviour) || ((Behaviour)c).enabled)) Send(c, "OnDisable");
+                    if (active && c.m_awoken && Enabled(c)) Send(c, "OnDisable");
                     if (c.m_awoken) Send(c, "OnDestroy");
                     c.m_destroyed = true;
                 }
