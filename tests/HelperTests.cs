@@ -15,11 +15,16 @@ public class HelperTests
     {
         using (var s = new Scene("helpers"))
         {
+            var childDino = new GameObject("ChildDino", typeof(Animator), typeof(AutoAnimateBehavior));
+            childDino.GetComponent<Animator>().Play("idle");
+            childDino.transform.position = new Vector3(5, 0, 20);
+            new GameObject("Body", typeof(BoxCollider)).transform.SetParent(childDino.transform, false);
             Assert.Contains("state idle", s.Do("wait 6\nshow Dino"));
             Assert.Contains("state roar", s.Do("camera 0 0 19\nframe\nframe\nshow Dino"));
             Assert.Contains("state idle", s.Do("wait 1.5\nshow Dino"));
             s.Get<AutoAnimateBehavior>("Dino").StopAnimation();
             Assert.Contains("state idle, time 0.00", s.Do("show Dino"));
+            Assert.Contains("state roar", s.Do("camera 5 0 19\nframe\nframe\nshow ChildDino"));
         }
     }
 
@@ -35,6 +40,7 @@ public class HelperTests
             Assert.Contains("TapToStart: active True", g);
             Assert.Contains("enabled False", g);
             Assert.Contains("emission RGBA(0.999, 0.999, 0.999, 1.000)", s.Do("send Calculator ActivateNumbersAnimation\nwait 2\nshow Numbers"));
+            Assert.Contains("emission RGBA(0.999, 0.999, 0.999, 1.000)", s.Do("wait 2.2\nsend Calculator ActivateNumbersAnimation\nwait 2\nshow Numbers"));
             Assert.Contains("state NumbersAnim", s.Do("send Calculator PlayNumbersSlideAnimation\nshow Numbers"));
             Assert.Contains("viewer: stop current behaviour", s.Do("send Calculator ShowHotspot1"));
             Assert.Contains("viewer: play video sample.mp4", s.Do("send Calculator StartVideo\nshow Calculator"));
@@ -70,6 +76,9 @@ public class HelperTests
             Directory.CreateDirectory(Path.Combine(s.Storage, "ar"));
             File.WriteAllBytes(Path.Combine(s.Storage, "ar", "x.png"), new Texture2D(64, 32).EncodeToPNG());
             Assert.Contains("RawImage: texture 64x32", s.Do("frame\nsend HotSpotImage Bind x.png\nframe\nframe\nshow HotSpotImage"));
+            Texture loaded = s.Get<UnityEngine.UI.RawImage>("HotSpotImage").texture;
+            s.Do("frame\nframe");
+            Assert.Same(loaded, s.Get<UnityEngine.UI.RawImage>("HotSpotImage").texture);
         }
     }
 
@@ -163,16 +172,36 @@ public class HelperTests
             Assert.False(popup.IsActive());
             popup.ClosePopup();
             Assert.Equal(1, closed);
+            popup.ShowAutoClose("Auto", "Text", 1f);
+            popup.ClosePopup();
+            popup.ShowPopup("Title", "Text");
+            s.Do("wait 1.1");
+            Assert.True(popup.IsActive());
             Assert.Contains("\"Toast\"", s.Do("send Popup ShowToast Toast\nshow Body"));
             s.Do("wait 5.1");
             Assert.False(popup.IsActive());
             UnityEngine.Object.Destroy(popup.gameObject);
             s.Do("frame");
-            PopupHandler.Instance.ShowPopup("Fallback", "Text");
+            var handler = new PopupClosed();
+            PopupHandler.Instance.ShowPopup("Fallback", "Text", "CLOSE", handler);
+            Assert.True(PopupHandler.Instance.IsActive());
             string g = s.Do("frame\ngui");
             Assert.Contains("Label \"<size=55>Fallback</size>\"", g);
             Assert.Contains("Button \"<size=50>CLOSE</size>\"", g);
+            s.Do("tap 960 730");
+            Assert.Equal(1, handler.Count);
+            Assert.False(PopupHandler.Instance.IsActive());
+            PopupHandler.Instance.ShowToast("Toast");
+            g = s.Do("frame\ngui");
+            Assert.Contains("Label \"<size=40>Toast</size>\"", g);
+            Assert.DoesNotContain("CLOSE", g);
         }
+    }
+
+    class PopupClosed : PopupHandler.OnPopupEvent
+    {
+        public int Count;
+        public void OnPopupClose() { Count++; }
     }
 
     [Fact]

@@ -45,12 +45,12 @@ public class AutoAnimateBehavior : MonoBehaviour {
 
         Camera camera = Camera.main;
         // Casts from the camera through the collider's centre; the first hit must be this
-        // transform, so an occluded object or a hit on a child's transform does not count.
+        // transform or one of its children, so an occluded object does not count.
         Ray ray = camera.ScreenPointToRay(camera.WorldToScreenPoint(m_Collider.bounds.center));
         RaycastHit hit;
         if (Physics.Raycast (ray, out hit)) {
 
-            if (hit.transform.Equals (transform)) {
+            if (hit.transform.IsChildOf (transform)) {
                 Vector3 cameraToHit = camera.transform.position - hit.point;
                 // Squared distances avoid a square root; with m_nearDistance 1.5 the threshold is
                 // 2.25.

@@ -123,7 +123,6 @@ public class Calculator : MonoBehaviour
 			// follows the curve over 4 seconds.
 			m_xRayMaterial.SetColor ("_EmissionColor",  new Color(numbersAnimCurve.Evaluate(numbersAnimTime),numbersAnimCurve.Evaluate(numbersAnimTime),numbersAnimCurve.Evaluate(numbersAnimTime)));
 			numbersAnimTime += Time.deltaTime;
-			// numbersAnimTime is never reset here, so a second activation ends after one frame.
 			if (numbersAnimTime >= 4f) {
 				numbersAnimActive = false;
 			}
@@ -131,6 +130,7 @@ public class Calculator : MonoBehaviour
 	}
 
 	void ActivateNumbersAnimation(){
+		numbersAnimTime = 0;
 		numbersAnimActive = true;
 	}
 

@@ -9,6 +9,7 @@ public class HotSpotImageBinder : MonoBehaviour {
 	RawImage m_image;
 	private string image;
 	private bool isLoaded = false;
+	private bool isLoading = false;
 	void Awake()
 	{
 		m_image = GetComponent<RawImage> ();
@@ -16,16 +17,24 @@ public class HotSpotImageBinder : MonoBehaviour {
 
 	void Update()
 	{
-		// isLoaded is set only after the download completes, so every frame until then starts
-		// another coroutine.
-		if (!isLoaded && !string.IsNullOrEmpty(image))
+		// One load at a time; isLoaded is set only after the download completes.
+		if (!isLoaded && !isLoading && !string.IsNullOrEmpty(image)) {
+			isLoading = true;
 			StartCoroutine(LoadImage ());
+		}
+	}
+
+	void OnDisable()
+	{
+		// Deactivation stops the load, so the next Update starts it again.
+		isLoading = false;
 	}
 
 	public void Bind(string image)
 	{
 		this.image = image;
 		isLoaded = false;
+		isLoading = false;
 	}
 
     System.Collections.IEnumerator LoadImage()
@@ -36,7 +45,9 @@ public class HotSpotImageBinder : MonoBehaviour {
             WWW www = new WWW ("file://" + QuaveRiaAndroidHelper.GetArDirectory() + image);
 			yield return www;
 			m_image.texture = www.texture;
+			www.Dispose();
 			isLoaded = true;
+			isLoading = false;
 		}
 		yield return null;
 	}

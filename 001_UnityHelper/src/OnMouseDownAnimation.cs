@@ -40,10 +40,10 @@ public class OnMouseDownAnimation : MonoBehaviour {
 
     void OnMouseDown()
     {
-        // Only logs; the calls below still throw when there is no animator.
         if (m_Animator == null)
         {
             Debug.Log ("No animator");
+            return;
         }
         Debug.Log ("OnMouseDown");
         // With no idle name, _idleHash stays 0 and no state matches it, so the stop trigger is

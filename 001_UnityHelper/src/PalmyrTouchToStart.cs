@@ -28,11 +28,11 @@ public class PalmyrTouchToStart : MonoBehaviour {
         {
             this.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.color = new Color(material.color.r, material.color.g, material.color.b, fadeCurve.Evaluate(fadeTime));
             fadeTime += Time.deltaTime;
-            // After one second of fading, with fadeTime as seconds into fadeCurve, the animation
-            // resets and restarts after 0.2 s. Until then this branch runs every frame and queues
-            // another pair of Invokes each time.
+            // After one second of fading, with fadeTime as seconds into fadeCurve, the fade ends
+            // and the animation resets and restarts after 0.2 s.
             if ( fadeTime >= 1.0)
             {
+                fadeAnim = false;
                 Animator.Play("Empty Start");
                 Invoke("ResetAnim", 0.2f);
                 Invoke("OnMouseUp", 0.2f);

@@ -48,6 +48,8 @@ public class PopupHandler : MonoBehaviour
 
     public void ShowPopup (string title, string text, string closeButtonText = "CLOSE", OnPopupEvent handler = null)
     {
+        // A new popup cancels an earlier one's auto-close timer.
+        CancelInvoke("ClosePopup");
         this.title = title;
         this.text = text;
         this.closeButtonText = closeButtonText;
@@ -71,6 +73,7 @@ public class PopupHandler : MonoBehaviour
 
     public void ShowAutoClose(string title, string text, float delay = 10f, OnPopupClose handler = null)
     {
+        CancelInvoke("ClosePopup");
         this.title = title;
         this.text = text;
 
@@ -85,8 +88,6 @@ public class PopupHandler : MonoBehaviour
             m_popup.SetActive(true);
         }
 
-        // The timer is not cancelled by an earlier manual close, so it can later close a newer
-        // popup.
         Invoke("ClosePopup", delay);
 
         IsPopupActive = true;
@@ -95,15 +96,23 @@ public class PopupHandler : MonoBehaviour
 
     public void ShowToast(string text)
     {
-        // Unlike the other Show methods this has no fallback and throws when the UI is unassigned;
-        // it also leaves IsPopupActive unchanged.
-        m_title.gameObject.SetActive(false);
-        m_closeButtonText.transform.parent.gameObject.SetActive(false);
+        CancelInvoke("ClosePopup");
+        // The fallback shows the text alone, as the UI does.
+        this.title = string.Empty;
+        this.text = text;
+        this.closeButtonText = null;
 
-        m_text.text = text;
-        m_popup.SetActive(true);
+        if (m_popup != null)
+        {
+            m_title.gameObject.SetActive(false);
+            m_closeButtonText.transform.parent.gameObject.SetActive(false);
+
+            m_text.text = text;
+            m_popup.SetActive(true);
+        }
 
         Invoke("ClosePopup", 5f);
+        IsPopupActive = true;
     }
 
 	public void ShowBottomPopup(string title, string text)
@@ -125,8 +134,7 @@ public class PopupHandler : MonoBehaviour
             GUILayout.Label ("<size=40>" + text + "</size>");
             if (!string.IsNullOrEmpty (closeButtonText)) {
                 if (GUILayout.Button ("<size=50>" + closeButtonText + "</size>")) {
-                    // This button only clears the flag, so the close handlers are not called.
-                    IsPopupActive = false;
+                    ClosePopup ();
                 }
             }
 
@@ -152,7 +160,7 @@ public class PopupHandler : MonoBehaviour
 
     public bool IsActive()
     {
-        // Throws when no popup UI is assigned.
-        return m_popup.activeInHierarchy;
+        // Without popup UI the fallback's flag tells.
+        return m_popup != null ? m_popup.activeInHierarchy : IsPopupActive;
     }
 }

@@ -119,6 +119,7 @@ namespace UnityEngine
 
         public Texture2D texture { get { var t = new Texture2D(8, 8); t.LoadImage(bytes); return t; } }
         public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
+        public void Dispose() { }
     }
 
     public static class Time

@@ -21,6 +21,7 @@ namespace UnityEngine
         public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int index) { return m_children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(m_children).GetEnumerator(); }
+        public bool IsChildOf(Transform p) { return this == p || (m_parent != null && m_parent.IsChildOf(p)); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
