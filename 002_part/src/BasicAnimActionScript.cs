@@ -12,7 +12,7 @@ public class BasicAnimActionScript : MonoBehaviour, IActionScript
 	public bool m_isAutoAnimate;
 
 	private Camera mainCamera;
-	[SerializeField] public Animator m_Animator { get; private set; }
+	[field: SerializeField] public Animator m_Animator { get; private set; }
 	private Collider m_Collider;
 	private bool _shouldAutoAnimate;
 	private int idleHash = Animator.StringToHash ("idle");

@@ -182,6 +182,7 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
     }
 
+    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
     public sealed class HideInInspector : Attribute { }
 
