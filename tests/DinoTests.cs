@@ -101,6 +101,20 @@ public class DinoTests
     }
 
     [Fact]
+    public void D4_a_wait_taken_over_by_a_second_item_or_a_tab_switch_places_nothing()
+    {
+        using (var s = new Scene("dino"))
+        {
+            string g = s.Do("frame\ntap 1600 850\ndepth off\ncamera 0 0 0 0 30\ntap 960 540\nframe\ntap 1600 620\ntap 960 540\nframe\ndepth on\nframe\nframe\nshow T-Rex(Clone)\nshow Triceratops(Clone)");
+            Assert.Contains("T-Rex(Clone): not in the scene", g);
+            Assert.Contains("Triceratops(Clone): active True", g);
+            g += s.Do("depth off\ntap 1600 850\ntap 960 540\nframe\ntap 1792 1039\nframe\ndepth on\nframe\nframe\nshow T-Rex(Clone)");
+            Assert.Contains("T-Rex(Clone): not in the scene", g);
+            Assert.DoesNotContain("Exception", g);
+        }
+    }
+
+    [Fact]
     public void D5_an_illustration_hangs_on_the_wall_and_nowhere_else()
     {
         using (var s = new Scene("dino"))

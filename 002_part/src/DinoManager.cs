@@ -501,6 +501,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
                                 {
                                     if (painting.isPlaced)
                                     {
+                                        index++;
                                         continue;
                                     }
                                     if (painting.GUIRect.Contains(realpos))
@@ -1196,6 +1197,8 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         // Placement races the depth callback against a 3-second timer; if no depth arrives first,
         // 3D models fall back to a fixed spot in front of the camera, while illustrations keep
         // waiting because the outdoor branch is limited to "3d" mode.
+        // A tab switch or a newer placement changes the waiting index; this wait then places nothing.
+        int index = m_waitingPlacementObjectIndex;
         isOutdoor = false;
         Invoke("OutdoorTimeout", 3);
         // Cleared by OnTangoDepthAvailable; the depth camera is only switched to maximum for the
@@ -1210,7 +1213,8 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
             {
                 if (mode == "3d" && isOutdoor)
                 {
-                    OutdoorPlacement();
+                    if (m_waitingPlacementObjectIndex == index)
+                        OutdoorPlacement();
                     yield break;
                 }
             }
@@ -1221,6 +1225,8 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         // would set isOutdoor and affect the next placement.
         CancelInvoke("OutdoorTimeout");
         m_tangoApplication.SetDepthCameraRate(Tango.TangoEnums.TangoDepthCameraRate.DISABLED);
+        if (m_waitingPlacementObjectIndex != index)
+            yield break;
         Camera cam = Camera.main;
         Vector3 planeCenter;
         Plane plane;
@@ -1291,7 +1297,9 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         {
             // In move mode the plane orientation keeps world up rather than the surface normal, so
             // the model stays upright while walking to the target.
-            GameObject target = (GameObject)GameObject.Instantiate(new GameObject(), planeCenter, Quaternion.LookRotation(forward, Vector3.up));
+            GameObject target = new GameObject();
+            target.transform.position = planeCenter;
+            target.transform.rotation = Quaternion.LookRotation(forward, Vector3.up);
             (m_currentActionScript as IDinoController).Move(target.transform);
         }
     }
@@ -1543,6 +1551,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         // the decoded image.
         Texture2D texture = new Texture2D(2, 2);
         www.LoadImageIntoTexture(texture);
+        www.Dispose();
         m_previewImage.texture = texture;
         m_previewContainer.SetActive(true);
     }

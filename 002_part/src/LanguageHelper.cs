@@ -30,7 +30,7 @@ public class LanguageHelper
                 isoCode = "EU";
                 break;
             case SystemLanguage.Belarusian:
-                isoCode = "BY";
+                isoCode = "BE";
                 break;
             case SystemLanguage.Bulgarian:
                 isoCode = "BG";
