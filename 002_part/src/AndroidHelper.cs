@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public static class AndroidHelper
 {
-    private static AndroidJavaClass UnityHelper()
+    internal static AndroidJavaClass UnityHelper()
     {
         return new AndroidJavaClass("com.quaveria.unityhelper.UnityHelper");
     }

@@ -8,11 +8,11 @@ public class Capture : MonoBehaviour
 {
     public void StartCapturing()
     {
-        new AndroidJavaClass("com.quaveria.unityhelper.UnityHelper").CallStatic("startCapture", QuaveRiaAndroidHelper.GetUnityActivity());
+        AndroidHelper.UnityHelper().CallStatic("startCapture", QuaveRiaAndroidHelper.GetUnityActivity());
     }
 
     public string StopCapturing()
     {
-        return new AndroidJavaClass("com.quaveria.unityhelper.UnityHelper").CallStatic<string>("stopCapture", QuaveRiaAndroidHelper.GetUnityActivity());
+        return AndroidHelper.UnityHelper().CallStatic<string>("stopCapture", QuaveRiaAndroidHelper.GetUnityActivity());
     }
 }
