@@ -1,5 +1,5 @@
 // Stand-in for SmartLocalization's LanguageManager: reads the app's texts from the language file
-// that ships with the main code (002_part/Resources/Localization/Language.resx).
+// that ships with the main code (DinoApp/Resources/Localization/Language.resx).
 using System;
 using System.Collections.Generic;
 using System.IO;
