@@ -32,10 +32,6 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
     public const float UI_PANEL_BUTTON_SIZE_Y = 170;
     public const float UI_PANEL_BUTTON_MARGIN = 50;
     public const string UI_BUTTON_TEXT_SIZE = "<size=26>";
-    /// <summary>
-    /// m_selectedDinoIndex and m_waitingPlacementObjectIndex use -1 for none; their meaning depends
-    /// on mode: an index into m_DinoList for "3d", into m_painting for "illu".
-    /// </summary>
     const int UI_DINO_START_X = 350;
     private Rect m_TappedGuiRect = new Rect(0, 0, 185, 150);
     [Serializable]
@@ -56,6 +52,10 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
     }
 
     private double scale = 1;
+    /// <summary>
+    /// m_selectedDinoIndex and m_waitingPlacementObjectIndex use -1 for none; their meaning depends
+    /// on mode: an index into m_DinoList for "3d", into m_painting for "illu".
+    /// </summary>
     private int m_selectedDinoIndex = -1;
     private bool autoScale = true;
     private bool lastAutoScaleUpdate = true;
@@ -871,33 +871,33 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
                 {
                     // The percentage shown is scale times 100 rounded; minus disables at 5% or
                     // below, plus at 100% or above.
-                    int itScale = Mathf.RoundToInt((float)scale * 100);
+                    int scalePercent = Mathf.RoundToInt((float)scale * 100);
                     GUI.Box(new Rect(0, y, UI_PANEL_WIDTH, 82), string.Empty, GUI.skin.FindStyle("ScalePanel"));
-                    GUI.enabled = HasDinoInScene() && itScale > 5;
-                    // RepeatButton fires every frame while held; controlbool with WaitCor limits
-                    // changes to one 0.05 step per 0.2 seconds.
-                    if (GUI.RepeatButton(new Rect(0, y, 161, 82), string.Empty, GUI.skin.FindStyle("ScaleMinusButton")) && !controlbool)
+                    GUI.enabled = HasDinoInScene() && scalePercent > 5;
+                    // RepeatButton fires every frame while held; scaleStepLocked with UnlockScaleStep
+                    // limits changes to one 0.05 step per 0.2 seconds.
+                    if (GUI.RepeatButton(new Rect(0, y, 161, 82), string.Empty, GUI.skin.FindStyle("ScaleMinusButton")) && !scaleStepLocked)
                     {
                         if (scale > 0.05)
                         {
                             scale -= 0.05f;
                         }
-                        controlbool = true;
-                        StartCoroutine("WaitCor");
+                        scaleStepLocked = true;
+                        StartCoroutine("UnlockScaleStep");
                         scale = Math.Max(scale, 0.05f);
                     }
                     GUI.enabled = true;
-                    GUI.Label(new Rect(162, y, 188, 82), string.Format("{0}%", itScale), GUI.skin.FindStyle("ScaleLabel"));
-                    GUI.enabled = HasDinoInScene() && itScale < 100;
-                    if (GUI.RepeatButton(new Rect(351, y, 161, 82), string.Empty, GUI.skin.FindStyle("ScalePlusButton")) && !controlbool)
+                    GUI.Label(new Rect(162, y, 188, 82), string.Format("{0}%", scalePercent), GUI.skin.FindStyle("ScaleLabel"));
+                    GUI.enabled = HasDinoInScene() && scalePercent < 100;
+                    if (GUI.RepeatButton(new Rect(351, y, 161, 82), string.Empty, GUI.skin.FindStyle("ScalePlusButton")) && !scaleStepLocked)
                     {
                         if (scale < 1)
                         {
                             scale += 0.05f;
                         }
                         scale = Math.Min(scale, 1.0f);
-                        controlbool = true;
-                        StartCoroutine("WaitCor");
+                        scaleStepLocked = true;
+                        StartCoroutine("UnlockScaleStep");
                     }
                     GUI.enabled = true;
 
@@ -917,12 +917,12 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
                         if (m_waitingPlacementObjectIndex == dino.Index)
                         {
                             GUI.enabled = false;
-                            GUI.Label(new Rect(213, 126, 176, 48), "<size=26>" + languageManagerInstance.GetTextValue("wait_label") + "</size>", GUI.skin.FindStyle("PlaceButton"));
+                            GUI.Label(new Rect(213, 126, 176, 48), UI_BUTTON_TEXT_SIZE + languageManagerInstance.GetTextValue("wait_label") + "</size>", GUI.skin.FindStyle("PlaceButton"));
                             GUI.enabled = true;
                         }
                         else if (m_selectedDinoIndex == dino.Index)
                         {
-                            if (GUI.Button(new Rect(213, 126, 176, 48), "<size=26>" + languageManagerInstance.GetTextValue("ok_label") + "</size>", GUI.skin.FindStyle("PlaceButton")))
+                            if (GUI.Button(new Rect(213, 126, 176, 48), UI_BUTTON_TEXT_SIZE + languageManagerInstance.GetTextValue("ok_label") + "</size>", GUI.skin.FindStyle("PlaceButton")))
                             {
                                 // Placement aims at the screen centre, where the target button
                                 // sits.
@@ -959,7 +959,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
                                 }
                             }
 
-                            if (GUI.Button(new Rect(x, 103, 60, 60), "<size=26>REMOVE</size>", GUI.skin.FindStyle("RemoveObjButton")))
+                            if (GUI.Button(new Rect(x, 103, 60, 60), UI_BUTTON_TEXT_SIZE + "REMOVE</size>", GUI.skin.FindStyle("RemoveObjButton")))
                             {
                                 if (dino.Script != null)
                                 {
@@ -1007,12 +1007,12 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
                         if (m_waitingPlacementObjectIndex == index)
                         {
                             GUI.enabled = false;
-                            GUI.Label(new Rect(213, 126, 176, 48), "<size=26>" + languageManagerInstance.GetTextValue("wait_label") + "</size>", GUI.skin.FindStyle("PlaceButton"));
+                            GUI.Label(new Rect(213, 126, 176, 48), UI_BUTTON_TEXT_SIZE + languageManagerInstance.GetTextValue("wait_label") + "</size>", GUI.skin.FindStyle("PlaceButton"));
                             GUI.enabled = true;
                         }
                         else if (m_selectedDinoIndex == index)
                         {
-                            if (GUI.Button(new Rect(213, 126, 176, 48), "<size=26>" + languageManagerInstance.GetTextValue("ok_label") + "</size>", GUI.skin.FindStyle("PlaceButton")))
+                            if (GUI.Button(new Rect(213, 126, 176, 48), UI_BUTTON_TEXT_SIZE + languageManagerInstance.GetTextValue("ok_label") + "</size>", GUI.skin.FindStyle("PlaceButton")))
                             {
                                 m_waitingPlacementObjectIndex = m_selectedDinoIndex;
                                 StartCoroutine(_WaitForDepthAndFindPlane(new Vector2(Screen.width / 2, Screen.height / 2)));
@@ -1021,7 +1021,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
                         }
                         else if (ill.isPlaced)
                         {
-                            if (GUI.Button(new Rect(213, 103, 60, 60), "<size=26>REMOVE</size>", GUI.skin.FindStyle("RemoveObjButton")))
+                            if (GUI.Button(new Rect(213, 103, 60, 60), UI_BUTTON_TEXT_SIZE + "REMOVE</size>", GUI.skin.FindStyle("RemoveObjButton")))
                             {
                                 Destroy(ill.m_placedObject);
                                 ill.m_placedObject = null;
@@ -1047,12 +1047,12 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
                 }
                 GUI.EndGroup();
             }
-            GUI.DrawTexture(new Rect(UI_BUTTON_SIZE_Y, Screen.height - (m_clientImage.height + 30), m_clientImage.width, m_clientImage.height), m_clientImage);
+            GUI.DrawTexture(new Rect(UI_BUTTON_SIZE_Y, Screen.height - (m_clientImage.height + UI_DEFAULT_MARGIN), m_clientImage.width, m_clientImage.height), m_clientImage);
 
             if (m_selectedDinoIndex != -1)
             {
-                int cx = 124;
-                if (GUI.Button(new Rect((Screen.width - cx) / 2, (Screen.height - cx) / 2, cx, cx), string.Empty, GUI.skin.FindStyle("TargetButton")))
+                int targetSize = 124;
+                if (GUI.Button(new Rect((Screen.width - targetSize) / 2, (Screen.height - targetSize) / 2, targetSize, targetSize), string.Empty, GUI.skin.FindStyle("TargetButton")))
                 {
                     m_waitingPlacementObjectIndex = m_selectedDinoIndex;
                     StartCoroutine(_WaitForDepthAndFindPlane(new Vector2(Screen.width / 2, Screen.height / 2)));
@@ -1106,11 +1106,11 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         m_waitingPlacementObjectIndex = -1;
     }
 
-    bool controlbool = false;
-    IEnumerator WaitCor()
+    bool scaleStepLocked = false;
+    IEnumerator UnlockScaleStep()
     {
         yield return new WaitForSeconds(0.2f);
-        controlbool = false;
+        scaleStepLocked = false;
     }
 
     bool HasDinoInScene()
@@ -1138,7 +1138,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         return;
     }
 
-    void HideError()
+    void HideMessage()
     {
         m_MessageToShow = string.Empty;
     }
@@ -1306,11 +1306,11 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
 
     void OutdoorPlacement()
     {
-        Vector3 cam = Camera.main.transform.position;
+        Vector3 cameraPosition = Camera.main.transform.position;
         Vector3 projectForward = new Vector3(Camera.main.transform.forward.x, 0, Camera.main.transform.forward.z);
         // Fallback target: 1.3 units below the camera and 1.25 units ahead along the horizontal
         // look direction, roughly the floor in front of a standing user.
-        Vector3 target = new Vector3(cam.x, cam.y - 1.3f, cam.z) + projectForward.normalized * 1.25f;
+        Vector3 target = new Vector3(cameraPosition.x, cameraPosition.y - 1.3f, cameraPosition.z) + projectForward.normalized * 1.25f;
         PlaceObject(m_DinoList[m_waitingPlacementObjectIndex], target, Quaternion.Euler(0f, 0f, 0f));
         m_waitingPlacementObjectIndex = -1;
         m_selectedDinoIndex = -1;
@@ -1319,7 +1319,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
     void OnErrorDepth()
     {
         m_MessageToShow = languageManagerInstance.GetTextValue("invalid_position_message");
-        Invoke("HideError", 2f);
+        Invoke("HideMessage", 2f);
         // Restoring the selection keeps the item highlighted with its OK button, so a failed
         // placement can be retried without picking it again.
         m_selectedDinoIndex = m_waitingPlacementObjectIndex;
@@ -1401,9 +1401,9 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         dino.instantiateObject.transform.Rotate(Vector3.up, 180);
         // Each model has a maximum initial scale; the shared scale only ever shrinks to fit it, so
         // placing a small-limit model also shrinks the others on the next scale update.
-        var itScale = m_initScale[dino.Index];
+        var initScale = m_initScale[dino.Index];
 
-        scale = Math.Min(scale, itScale);
+        scale = Math.Min(scale, initScale);
         setScale(dino.instantiateObject, (float)scale);
         dino.IsPlaced = true;
     }
@@ -1502,7 +1502,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         m_VideoProgressBar.gameObject.SetActive(false);
 
         m_MessageToShow = languageManagerInstance.GetTextValue("video_save_message");
-        Invoke("HideError", 5f);
+        Invoke("HideMessage", 5f);
 
         StartCoroutine(PreviewVideo(lastSaveFile));
     }
@@ -1513,7 +1513,7 @@ public class DinoManager : MonoBehaviour, ITangoDepth, ITangoLifecycle
         lastSaveFile = filename;
 
         m_MessageToShow = languageManagerInstance.GetTextValue("photo_save_message");
-        Invoke("HideError", 5f);
+        Invoke("HideMessage", 5f);
 
         StartCoroutine(Preview(filename));
     }
