@@ -11,14 +11,13 @@ public class LanguageHelper
     /// </summary>
     public static string Get2LetterISOCodeFromSystemLanguage()
     {
-        SystemLanguage l = Application.systemLanguage;
         // This starting value is the fallback: any language that reaches the default branch
         // without a matching case returns "en". Changing it changes the result for every unlisted
         // language.
         string isoCode = "EN";
         // Each case only assigns and breaks, so the order of the cases does not matter; add new
         // languages anywhere in the list.
-        switch (l)
+        switch (Application.systemLanguage)
         {
             case SystemLanguage.Afrikaans:
                 isoCode = "AF";

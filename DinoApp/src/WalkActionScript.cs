@@ -11,7 +11,7 @@ public class WalkActionScript : MonoBehaviour, IDinoActionScript, IDinoControlle
 
     public ActionButton[] getButtons()
     {
-        return new[] { new ActionButton("Walk", "<size=26>WALK</size>", GUI.skin.FindStyle("WalkButton"), () =>
+        return new[] { new ActionButton("Walk", DinoManager.UI_BUTTON_TEXT_SIZE + "WALK</size>", GUI.skin.FindStyle("WalkButton"), () =>
         {
             FindObjectOfType<DinoManager>().RegisterActionScript(this, SmartLocalization.LanguageManager.Instance.GetTextValue("walk_message"));
         }) };

@@ -15,10 +15,10 @@ class DelayedSpawnBehavior : MonoBehaviour
     // Use this for initialization
     void Start () {
         if(objects != null)
-            StartCoroutine(SpawnButton());
+            StartCoroutine(SpawnObjects());
     }
 
-    IEnumerator SpawnButton()
+    IEnumerator SpawnObjects()
     {
    
 

@@ -20,8 +20,8 @@ public class QuaveRiaAndroidHelper : MonoBehaviour
         {
             try
             {
-                AndroidJavaClass payclass = new AndroidJavaClass("com.quaveria.repositories.UnityRepository");
-                unityRepository = payclass.CallStatic<AndroidJavaObject>("getInstance");
+                AndroidJavaClass repositoryClass = new AndroidJavaClass("com.quaveria.repositories.UnityRepository");
+                unityRepository = repositoryClass.CallStatic<AndroidJavaObject>("getInstance");
             }
             catch (System.Exception e)
             {
@@ -62,8 +62,8 @@ public class QuaveRiaAndroidHelper : MonoBehaviour
         {
             try
             {
-                AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                m_unityActivity = jclass.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                m_unityActivity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
             }
             catch (AndroidJavaException e)
             {

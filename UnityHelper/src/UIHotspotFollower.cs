@@ -23,11 +23,11 @@ public class UIHotspotFollower : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-        Vector3 vector = mainCamera.WorldToScreenPoint(m_location.transform.position);
+        Vector3 screenPoint = mainCamera.WorldToScreenPoint(m_location.transform.position);
         // A negative z means the target is behind the camera; without this check its projection
         // would show up mirrored on screen.
-        if(vector.z >= 0)
-            rTransform.position = new Vector2(vector.x, vector.y);
+        if(screenPoint.z >= 0)
+            rTransform.position = new Vector2(screenPoint.x, screenPoint.y);
         else
             rTransform.position = new Vector2(-10000, -10000);
     }
