@@ -1,4 +1,4 @@
-// The helpers scene: one object for each helper component, and the viewer's part (GAPS.md) that
+// The helpers scene: one object for each helper component, and the viewer's part that
 // the scene using the helpers gives: a controller, a video player and a mouse action, each a log line.
 using QuaveRia.UnityHelper;
 using UnityEngine;

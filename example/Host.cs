@@ -1,5 +1,5 @@
 // The host's part: loads a scene and turns typed commands into the device's input, one frame at a
-// time (the commands are those of DESIGN.md; coordinates in pixels, origin bottom-left).
+// time (the commands are those of the README; coordinates in pixels, origin bottom-left).
 using System;
 using System.Globalization;
 using System.Linq;

@@ -1,5 +1,5 @@
 // The start: `dotnet run --project example -- dino|helpers`, then one typed command a line
-// (README, DESIGN.md) until `quit` or the end of input.
+// (README) until `quit` or the end of input.
 using System;
 using UnityEngine;
 

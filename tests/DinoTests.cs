@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs D1 to D20 of the dinosaur scene, typed as a user would, then the rules they rest on.</summary>
+/// <summary>Each job of the dinosaur scene, typed as a user would, then the rules they rest on.</summary>
 public class DinoTests
 {
     const string PlaceTRex = "frame\ntap 1600 850\ncamera 0 0 0 0 30\ntap 960 540\nframe";
@@ -14,7 +14,7 @@ public class DinoTests
     const string Close = "tap 1370 941\nframe", Open = "tap 1882 941\nframe";
 
     [Fact]
-    public void D1_start_answers_permissions_starts_analytics_and_turns_depth_off()
+    public void Start_answers_permissions_starts_analytics_and_turns_depth_off()
     {
         using (var s = new Scene("dino"))
         {
@@ -27,7 +27,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D2_side_panel_closes_opens_and_lists_illustrations()
+    public void Side_panel_closes_opens_and_lists_illustrations()
     {
         using (var s = new Scene("dino"))
         {
@@ -48,7 +48,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D3_tap_selects_a_row_a_second_tap_deselects_and_a_drag_scrolls()
+    public void Tap_selects_a_row_a_second_tap_deselects_and_a_drag_scrolls()
     {
         using (var s = new Scene("dino"))
         {
@@ -65,7 +65,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D4_a_model_stands_on_the_floor_facing_the_user()
+    public void A_model_stands_on_the_floor_facing_the_user()
     {
         using (var s = new Scene("dino"))
         {
@@ -78,7 +78,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D4_the_wall_is_no_place_for_a_model()
+    public void The_wall_is_no_place_for_a_model()
     {
         using (var s = new Scene("dino"))
         {
@@ -90,7 +90,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D4_without_depth_the_model_stands_before_the_device_after_3_s()
+    public void Without_depth_the_model_stands_before_the_device_after_3_s()
     {
         using (var s = new Scene("dino"))
         {
@@ -101,7 +101,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D4_a_wait_taken_over_by_a_second_item_or_a_tab_switch_places_nothing()
+    public void A_wait_taken_over_by_a_second_item_or_a_tab_switch_places_nothing()
     {
         using (var s = new Scene("dino"))
         {
@@ -115,7 +115,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D5_an_illustration_hangs_on_the_wall_and_nowhere_else()
+    public void An_illustration_hangs_on_the_wall_and_nowhere_else()
     {
         using (var s = new Scene("dino"))
         {
@@ -129,7 +129,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D5_a_model_facing_no_surface_falls_back_to_the_outdoor_placement()
+    public void A_model_facing_no_surface_falls_back_to_the_outdoor_placement()
     {
         using (var s = new Scene("dino"))
         {
@@ -138,7 +138,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D6_the_shared_scale_steps_shrinks_to_the_smallest_model_and_resets()
+    public void The_shared_scale_steps_shrinks_to_the_smallest_model_and_resets()
     {
         using (var s = new Scene("dino"))
         {
@@ -154,7 +154,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D6_scale_stays_between_5_and_100_percent()
+    public void Scale_stays_between_5_and_100_percent()
     {
         using (var s = new Scene("dino"))
         {
@@ -168,7 +168,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D7_remove_destroys_the_clone_and_offers_placing_again()
+    public void Remove_destroys_the_clone_and_offers_placing_again()
     {
         using (var s = new Scene("dino"))
         {
@@ -183,7 +183,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D8_the_action_button_roars_and_stops()
+    public void The_action_button_roars_and_stops()
     {
         using (var s = new Scene("dino"))
         {
@@ -199,7 +199,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D9_walk_sends_the_model_to_the_tapped_floor()
+    public void Walk_sends_the_model_to_the_tapped_floor()
     {
         using (var s = new Scene("dino"))
         {
@@ -214,7 +214,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D9_opening_the_menu_stops_the_walk()
+    public void Opening_the_menu_stops_the_walk()
     {
         using (var s = new Scene("dino"))
         {
@@ -225,7 +225,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D10_dragging_a_placed_model_turns_it()
+    public void Dragging_a_placed_model_turns_it()
     {
         using (var s = new Scene("dino"))
         {
@@ -234,7 +234,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D11_the_photo_button_saves_a_png_at_twice_the_screen_and_previews_it()
+    public void The_photo_button_saves_a_png_at_twice_the_screen_and_previews_it()
     {
         using (var s = new Scene("dino"))
         {
@@ -249,7 +249,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D11_without_write_permission_the_photo_button_asks_the_host_first()
+    public void Without_write_permission_the_photo_button_asks_the_host_first()
     {
         using (var s = new Scene("dino"))
         {
@@ -261,7 +261,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D12_video_records_for_10_s_then_previews_its_thumbnail()
+    public void Video_records_for_10_s_then_previews_its_thumbnail()
     {
         using (var s = new Scene("dino"))
         {
@@ -277,7 +277,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D12_missing_permissions_are_forced_before_recording()
+    public void Missing_permissions_are_forced_before_recording()
     {
         using (var s = new Scene("dino"))
         {
@@ -289,7 +289,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D13_back_closes_the_menu_then_stops_recording_then_closes_about_then_quits()
+    public void Back_closes_the_menu_then_stops_recording_then_closes_about_then_quits()
     {
         using (var s = new Scene("dino"))
         {
@@ -303,7 +303,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D14_about_closes_the_menu_and_shows_the_dialog()
+    public void About_closes_the_menu_and_shows_the_dialog()
     {
         using (var s = new Scene("dino"))
         {
@@ -315,7 +315,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D15_the_video_button_asks_the_host_to_show_the_video()
+    public void The_video_button_asks_the_host_to_show_the_video()
     {
         using (var s = new Scene("dino"))
         {
@@ -326,7 +326,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D16_open_gallery_only_with_the_menu_closed()
+    public void Open_gallery_only_with_the_menu_closed()
     {
         using (var s = new Scene("dino"))
         {
@@ -337,7 +337,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D17_reduce_size_steps_down_and_collisions_ignore_the_swapped_repeat()
+    public void Reduce_size_steps_down_and_collisions_ignore_the_swapped_repeat()
     {
         using (var s = new Scene("dino"))
         {
@@ -356,7 +356,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D18_a_click_toggles_learn_more_and_about_or_the_menu_switch_it_off()
+    public void A_click_toggles_learn_more_and_about_or_the_menu_switch_it_off()
     {
         using (var s = new Scene("dino"))
         {
@@ -368,7 +368,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D19_anim_test_script_draws_a_hide_button_that_hides_the_model()
+    public void Anim_test_script_draws_a_hide_button_that_hides_the_model()
     {
         using (var s = new Scene("dino"))
         {
@@ -378,7 +378,7 @@ public class DinoTests
     }
 
     [Fact]
-    public void D20_two_letter_code_of_the_system_language()
+    public void Two_letter_code_of_the_system_language()
     {
         CultureInfo old = CultureInfo.CurrentCulture;
         try

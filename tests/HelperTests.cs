@@ -4,14 +4,14 @@ using QuaveRia.UnityHelper.Models;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs H1 to H21 of the helpers scene, then the rules they rest on.</summary>
+/// <summary>Each job of the helpers scene, then the rules they rest on.</summary>
 public class HelperTests
 {
     const string Calculator = "336 774", Light = "570 774", MouseAnim = "804 774", MouseAction = "1038 774", Palmyr = "1272 774",
         Hotspot = "1506 774", Replay = "336 306", Toggle = "570 306", ToggleSelf = "804 306", Trigger1 = "1038 306", Trigger2 = "1272 306";
 
     [Fact]
-    public void H1_auto_animate_roars_once_near_and_never_from_afar()
+    public void Auto_animate_roars_once_near_and_never_from_afar()
     {
         using (var s = new Scene("helpers"))
         {
@@ -29,7 +29,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H2_calculator_plays_once_until_reset_and_answers_its_events()
+    public void Calculator_plays_once_until_reset_and_answers_its_events()
     {
         using (var s = new Scene("helpers"))
         {
@@ -49,7 +49,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H3_calculator_light_repeats_only_from_idle()
+    public void Calculator_light_repeats_only_from_idle()
     {
         using (var s = new Scene("helpers"))
         {
@@ -59,7 +59,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H4_delayed_spawn_shows_its_objects_after_the_delay()
+    public void Delayed_spawn_shows_its_objects_after_the_delay()
     {
         using (var s = new Scene("helpers"))
         {
@@ -69,7 +69,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H5_image_binder_loads_the_png_from_the_ar_directory()
+    public void Image_binder_loads_the_png_from_the_ar_directory()
     {
         using (var s = new Scene("helpers"))
         {
@@ -83,7 +83,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H6_hotspot_link_raises_only_on_a_new_value_and_the_text_shows_it()
+    public void Hotspot_link_raises_only_on_a_new_value_and_the_text_shows_it()
     {
         using (var s = new Scene("helpers"))
         {
@@ -100,7 +100,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H7_instances_are_the_scenes_or_a_new_lasting_one()
+    public void Hotspot_manager_and_popup_instances_are_the_scenes_or_a_new_lasting_one()
     {
         using (var s = new Scene("helpers"))
         {
@@ -115,7 +115,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H8_light_correction_and_light_masks()
+    public void Light_correction_and_light_masks()
     {
         using (var s = new Scene("helpers"))
         {
@@ -126,7 +126,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H9_a_click_starts_from_idle_and_stops_while_playing()
+    public void A_click_on_mouse_down_animation_starts_from_idle_and_stops_while_playing()
     {
         using (var s = new Scene("helpers"))
         {
@@ -136,7 +136,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H10_a_click_runs_the_mouse_execution_script()
+    public void A_click_on_mouse_execute_action_runs_its_mouse_execution_script()
     {
         using (var s = new Scene("helpers"))
         {
@@ -145,7 +145,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H11_palmyr_starts_then_fades_out_and_restarts()
+    public void Palmyr_starts_then_fades_out_and_restarts()
     {
         using (var s = new Scene("helpers"))
         {
@@ -159,7 +159,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H12_popups_show_close_by_themselves_and_fall_back_to_imgui()
+    public void Popups_show_close_by_themselves_and_fall_back_to_imgui()
     {
         using (var s = new Scene("helpers"))
         {
@@ -205,7 +205,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H13_hotspot_click_opens_and_closes_the_popup_and_faces_the_device()
+    public void Hotspot_click_opens_and_closes_the_popup_and_faces_the_device()
     {
         using (var s = new Scene("helpers"))
         {
@@ -219,7 +219,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H14_canvas_children_move_to_the_main_canvas_and_follow_the_object()
+    public void Canvas_children_move_to_the_main_canvas_and_follow_the_object()
     {
         using (var s = new Scene("helpers"))
         {
@@ -240,7 +240,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H15_tap_to_replay_restarts_only_after_playing_through()
+    public void Tap_to_replay_restarts_only_after_playing_through()
     {
         using (var s = new Scene("helpers"))
         {
@@ -250,7 +250,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H16_toggle_flips_its_objects_and_can_hide_itself()
+    public void Toggle_flips_its_objects_and_can_hide_itself()
     {
         using (var s = new Scene("helpers"))
         {
@@ -265,7 +265,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H17_a_tap_on_a_trigger_shows_its_text()
+    public void A_tap_on_a_trigger_shows_its_text()
     {
         using (var s = new Scene("helpers"))
         {
@@ -277,7 +277,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H18_the_follower_sits_on_its_location_and_leaves_when_it_is_behind()
+    public void The_follower_sits_on_its_location_and_leaves_when_it_is_behind()
     {
         using (var s = new Scene("helpers"))
         {
@@ -287,7 +287,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H19_tap_effect_delayed_animator_and_action_behaviour()
+    public void Tap_effect_delayed_animator_and_action_behaviour()
     {
         using (var s = new Scene("helpers"))
         {
@@ -299,7 +299,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H20_the_ar_directory_and_adf_come_from_the_host_repository()
+    public void The_ar_directory_and_adf_come_from_the_host_repository()
     {
         using (var s = new Scene("helpers"))
         {
@@ -309,7 +309,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void H21_a_tours_json_gives_its_stops_and_pois()
+    public void A_tours_json_gives_its_stops_and_pois()
     {
         var tour = JsonUtility.FromJson<StopModelCollection>("{\"TourName\":\"Palmyra\",\"Data\":[{\"StopID\":7,\"Name\":\"Gate\",\"Pois\":[{\"ArPoiId\":3,\"Name\":\"Arch\",\"PosX\":1.5,\"IsPlaced\":true}]}]}");
         Assert.Equal("Palmyra", tour.TourName);
